@@ -1,0 +1,14 @@
+using RegDollSystem;
+using UnityEngine;
+
+public class Ball : MonoBehaviour
+{
+    /// <summary>
+    /// Calls into RegDollAnimatronics.Landelix, which scrolls the texture and polls a key, so it
+    /// needs a caller that runs every frame.
+    /// </summary>
+    public void OnBallpush(Rigidbody cat, MeshRenderer mesh)
+    {
+        RegDollAnimatronics.Landelix(cat, mesh);
+    }
+}
