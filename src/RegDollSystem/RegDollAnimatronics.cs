@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using NetWorkSystem.NetController;
 using Photon.Pun;
-using Photon.Pun.Demo.PunBasics;
 
 namespace RegDollSystem
 {
@@ -121,8 +120,7 @@ namespace RegDollSystem
                     // Step limit is Angle divided by SerializationRate; at 10 per second a 40° gap
                     // allows 4° per call.
                     float Angle = Quaternion.Angle(Cjoints[i].targetRotation, targetTransforms[i].localRotation);
-                    Cjoints[i].targetRotation = Quaternion.Inverse(targetTransforms[i].localRotation).normalized * iregRepli.RegQuaternions[i];
-                    Quaternion Goal = Cjoints[i].targetRotation;
+                    Quaternion Goal = Quaternion.Inverse(targetTransforms[i].localRotation).normalized * iregRepli.RegQuaternions[i];
                     Cjoints[i].targetRotation = Quaternion.RotateTowards(Cjoints[i].targetRotation, Goal, Angle * (1.0f / PhotonNetwork.SerializationRate));
                 }
             }
