@@ -114,7 +114,7 @@ public class Host
                 Bone("Fist").gameObject.SendMessage("OnCollisionEnter", new Collision(target, Vector3.forward * float.Parse(w[2])));
                 return $"hit {w[1]} {w[2]}";
             case "wait":
-                for (int i = 1; i < Math.Round(float.Parse(w[1]) / FrameTime); i++)
+                for (int i = 0; i < Math.Round(float.Parse(w[1]) / FrameTime); i++)
                     Engine.Tick(FrameTime);
                 return "waited " + w[1];
             case "show":

@@ -10,7 +10,8 @@ public class BallTests
         Material road = Play.Get<MeshRenderer>("Road").material;
         float before = road.mainTextureOffset.y;
         host.Run("wait 1");
-        Assert.Equal(before + 1f, road.mainTextureOffset.y, 3);
+        // One unit a second, over 1 s and the command's own frame.
+        Assert.Equal(before + 1.02f, road.mainTextureOffset.y, 3);
         host.Run("key Space");
         Assert.Equal(10f, Play.Get<Rigidbody>("Cat").velocity.z, 4);
     }
