@@ -16,6 +16,7 @@ namespace Photon.Realtime
         public string Name { get; internal set; }
         public int PlayerCount { get; internal set; }
         public int MaxPlayers { get; internal set; }
+        public bool RemovedFromList { get; internal set; }
     }
 
     public class Room : RoomInfo
@@ -157,12 +158,19 @@ namespace Photon.Pun
         }
 
         /// <summary>
-        /// Another client's room; a client in the lobby hears of it.
+        /// Adds or changes another client's room; a count of 0 closes it. A client in the lobby
+        /// hears of it.
         /// </summary>
         public static void AddRemoteRoom(string roomName, int playerCount, int maxPlayers)
         {
-            Room room = new Room { Name = roomName, PlayerCount = playerCount, MaxPlayers = maxPlayers };
-            _rooms.Add(room);
+            Room room = _rooms.FirstOrDefault(r => r.Name == roomName);
+            if (room == null)
+                _rooms.Add(room = new Room { Name = roomName });
+            room.PlayerCount = playerCount;
+            room.MaxPlayers = maxPlayers;
+            room.RemovedFromList = playerCount == 0;
+            if (room.RemovedFromList)
+                _rooms.Remove(room);
             if (InLobby)
                 _callbacks.Add(cb => cb.OnRoomListUpdate(new List<RoomInfo> { room }));
         }

@@ -50,15 +50,18 @@ public class LobbyTests
     }
 
     [Fact]
-    public void EachListUpdateAddsARowPerRoomInIt()
+    public void EachListUpdateKeepsOneRowPerListedRoom()
     {
         Host host = new Host(0);
         host.Run("remote Arena 3 4");
         host.Run("remote Cove 1 2");
         host.Run("show");
         Assert.Equal($"0 Arena 3/4{Environment.NewLine}1 Cove 1/2", host.Run("rows"));
-        host.Run("remote Dune 0 5");
-        Assert.EndsWith("2 Dune 0/5", host.Run("rows"));
+        host.Run("remote Dune 2 5");
+        Assert.EndsWith("2 Dune 2/5", host.Run("rows"));
+        host.Run("remote Arena 4 4");
+        host.Run("remote Cove 0 2");
+        Assert.Equal($"0 Arena 4/4{Environment.NewLine}1 Dune 2/5", host.Run("rows"));
     }
 
     [Fact]

@@ -59,12 +59,21 @@ namespace NetWorkSystem
 
         public static void RoomListUpdate(List<RoomInfo> roomList, ListItem ItemPrefab, Transform Content)
         {
-            // Adds one row under Content for each room in this update.
+            // Each room in this update keeps one row under Content, named after the room; a room
+            // removed from the list loses its row.
             foreach (RoomInfo info in roomList)
             {
-                ListItem li = Instantiate(ItemPrefab, Content); 
+                Transform row = Content.Find(info.Name);
+                if(info.RemovedFromList)
+                {
+                    if(row != null)
+                        Destroy(row.gameObject);
+                    continue;
+                }
+                ListItem li = row != null ? row.GetComponent<ListItem>() : Instantiate(ItemPrefab, Content); 
                 if(li != null)
                 {
+                    li.name = info.Name;
                     li.SetInfo(info);
                 } 
             }

@@ -157,10 +157,10 @@ namespace RegDollSystem
             {
                 if (!ilegSin.IsStand)
                 {
+                    rightLegCollider.attachedRigidbody.AddForce(Vector3.up * 5, ForceMode.Impulse);
                     for (int i = 0; i < cForce.Length; i++)
                     {
                         cForce[i].relativeTorque = new Vector3(-5000, 0, 0);
-                        rightLegCollider.attachedRigidbody.AddForce(Vector3.up * 5, ForceMode.Impulse);
                         cForce[i].force = new Vector3(0f, 2200f, 0f);
                         rightLegCollider.attachedRigidbody.mass = 100;
                     }
