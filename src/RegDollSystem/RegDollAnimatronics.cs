@@ -1,6 +1,4 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
-using NetWorkSystem.NetController;
 using Photon.Pun;
 
 namespace RegDollSystem
