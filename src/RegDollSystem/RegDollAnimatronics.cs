@@ -93,7 +93,7 @@ namespace RegDollSystem
             // that rotation is kept as the rest pose.
             for (int j = 0; j < targetTransforms.Length; j++)
             {
-                iregRepli.TargetTransforms[j].rotation = Quaternion.Euler(0, 0, 0);
+                iregRepli.TargetTransforms[j].rotation = Quaternion.identity;
                 cJoints[j].transform.rotation = iregRepli.TargetTransforms[j].rotation;
                 iregRepli.RegQuaternions[j] = iregRepli.TargetTransforms[j].rotation;
             }
@@ -179,7 +179,7 @@ namespace RegDollSystem
                     {
                         for (int i = 0; i < cForce.Length; i++)
                         {
-                            cForce[i].force = new Vector3(0f, 0f, 0f);
+                            cForce[i].force = Vector3.zero;
                             cForce[i].relativeTorque = new Vector3(5000, 0, 0);
                         }
                         // Planted foot gets max friction, mass 100 and a downward impulse; the
@@ -227,8 +227,8 @@ namespace RegDollSystem
 
                     for (int i = 0; i < cForce.Length; i++)
                     {
-                        cForce[i].force = new Vector3(0f, 0f, 0f);
-                        cForce[i].relativeTorque = new Vector3(0, 0, 0);
+                        cForce[i].force = Vector3.zero;
+                        cForce[i].relativeTorque = Vector3.zero;
                     }
                     if (rightLegCollider.attachedRigidbody != null)
                     {
@@ -293,7 +293,7 @@ namespace RegDollSystem
         public static void Landelix(Rigidbody cat, MeshRenderer meshMat)
         {
             Material m = meshMat.material;
-            m.mainTextureOffset = new Vector2(0, m.mainTextureOffset.y + 1f * Time.deltaTime);
+            m.mainTextureOffset = new Vector2(0, m.mainTextureOffset.y + Time.deltaTime);
 
             // GetKeyDown is true only in the frame the key goes down.
             if (Input.GetKeyDown(KeyCode.Space))
