@@ -26,7 +26,7 @@ public class HeadDamage : MonoBehaviour, IregDamage, IMuscleParametres
         ConfigJ = cJoints;
     }
 
-    public void GetDamage(bool isDam)
+    public void SetDamaged(bool isDam)
     {
         IsDamaged = isDam;
     }
@@ -46,7 +46,7 @@ public class HeadDamage : MonoBehaviour, IregDamage, IMuscleParametres
         IstimerOn = isTimerOn;
     }
 
-    public void GetRising(bool isRising)
+    public void SetRising(bool isRising)
     {
         IsRising = isRising;
     }
@@ -60,7 +60,7 @@ public class HeadDamage : MonoBehaviour, IregDamage, IMuscleParametres
     {
         _phView = GetComponent<PhotonView>();      
         _iregDamage = GetComponent<IregDamage>();
-        _iregDamage.GetDamage(false);
+        _iregDamage.SetDamaged(false);
         _imuscle = GetComponent<IMuscleParametres>();
         // Reapplied in Start and every Update as well.
         RegDollAnimatronics.RegCollsIgnorCollision(Colls1, Colls2, IsCollis, _phView);

@@ -18,5 +18,5 @@ public interface IMuscleParametres
     void SetAllSpringParamtresValues(float[] Springparametres);
     void SetAllDamperParamtresValues(float[] Damperparametres);
     void SetTimer(bool isTimerOn);
-    void GetRising(bool isRising);
+    void SetRising(bool isRising);
 }

@@ -1,12 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Damage flag: IsDamaged reports the value last passed to GetDamage, which sets rather than reads
-/// it.
+/// Damage flag: IsDamaged reports the value last passed to SetDamaged.
 /// </summary>
 public interface IregDamage
 {
     bool IsDamaged { get; }
 
-    void GetDamage(bool isDam);
+    void SetDamaged(bool isDam);
 }

@@ -64,7 +64,7 @@ namespace RegDollSystem
                     jd.positionDamper = iMuscle.AllDamperParametres[i];
                     iMuscle.ConfigJ[i].slerpDrive = jd;
                 }
-                iMuscle.GetRising(false);
+                iMuscle.SetRising(false);
             }
         }
 
@@ -255,7 +255,7 @@ namespace RegDollSystem
                     collis.collider.TryGetComponent(out iregDam);
                     if(iregDam != null)
                     {
-                        iregDam.GetDamage(true);
+                        iregDam.SetDamaged(true);
                         // Pushes the struck body back along its own forward axis with a 10-unit
                         // impulse.
                         collis.rigidbody.AddForce(-collis.rigidbody.transform.forward * 10, ForceMode.Impulse);
@@ -281,7 +281,7 @@ namespace RegDollSystem
                         jd.positionDamper = 0;
                         c.slerpDrive = jd;
                     }
-                    iregDam.GetDamage(false);
+                    iregDam.SetDamaged(false);
                 }
             }
         }
