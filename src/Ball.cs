@@ -4,11 +4,11 @@ using UnityEngine;
 public class Ball : MonoBehaviour
 {
     /// <summary>
-    /// Calls into RegDollAnimatronics.Landelix, which scrolls the texture and polls a key, so it
+    /// Calls into RegDollAnimatronics.BallPush, which scrolls the texture and polls a key, so it
     /// needs a caller that runs every frame.
     /// </summary>
     public void OnBallpush(Rigidbody cat, MeshRenderer mesh)
     {
-        RegDollAnimatronics.Landelix(cat, mesh);
+        RegDollAnimatronics.BallPush(cat, mesh);
     }
 }

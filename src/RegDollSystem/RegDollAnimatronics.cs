@@ -290,7 +290,7 @@ namespace RegDollSystem
         /// material gives this renderer its own instance, so the scroll leaves shared materials
         /// untouched; the V offset grows one unit per second.
         /// </summary>
-        public static void Landelix(Rigidbody cat, MeshRenderer meshMat)
+        public static void BallPush(Rigidbody cat, MeshRenderer meshMat)
         {
             Material m = meshMat.material;
             m.mainTextureOffset = new Vector2(0, m.mainTextureOffset.y + Time.deltaTime);
