@@ -93,7 +93,7 @@ public class Host
                 return "picked " + RowText(row, "Name");
             case "remote":
                 PhotonNetwork.AddRemoteRoom(w[1], int.Parse(w[2]), int.Parse(w[3]));
-                return w[2] == "0" ? "remote room closed " + w[1] : $"remote room {w[1]} {w[2]}/{w[3]}";
+                return int.Parse(w[2]) == 0 ? "remote room closed " + w[1] : $"remote room {w[1]} {w[2]}/{w[3]}";
             case "axis":
                 Input.SetAxis(w[1], float.Parse(w[2]));
                 return $"axis {w[1]} {w[2]}";
